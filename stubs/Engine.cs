@@ -74,6 +74,23 @@ namespace UnityEngine
             return c;
         }
 
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        public Component AddComponent(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type);
+            c.gameObject = this;
+            components.Add(c);
+            return c;
+        }
+
         public IEnumerable<Component> GetComponents()
         {
             return components.ToArray();

@@ -1,5 +1,5 @@
 // Stand-in for the game engine's maths, transforms, camera, sound and physics parts that the
-// scripts call. Positions are world positions: moving a parent does not move its children.
+// scripts call. A child moves with its parent; rotations are each object's own.
 using System;
 using System.Collections.Generic;
 
@@ -63,21 +63,30 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Vector3 position;
+        Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
         /// <summary>Degrees: pitch about x, yaw about y, roll about z.</summary>
         public Vector3 eulerAngles;
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
+        public Vector3 position
+        {
+            get { return parentTransform != null ? parentTransform.position + localPosition : localPosition; }
+            set { localPosition = parentTransform != null ? value - parentTransform.position : value; }
+        }
+
+        /// <summary>Setting it keeps the world position.</summary>
         public Transform parent
         {
             get { return parentTransform; }
             set
             {
+                Vector3 world = position;
                 if (parentTransform != null) parentTransform.children.Remove(this);
                 parentTransform = value;
                 if (value != null) value.children.Add(this);
+                position = world;
             }
         }
 

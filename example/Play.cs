@@ -1,0 +1,166 @@
+// The engine's part at run time: typed commands become clicks, touches, triggers and frames, and
+// what the screen would show that changed is printed after each.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Play
+{
+    readonly Dictionary<GameObject, (bool shown, string text)> seen = new Dictionary<GameObject, (bool, string)>();
+    float fov = -1;
+    int sounds, ads, loads;
+
+    public Play(string scene)
+    {
+        Scenes.Register();
+        sounds = AudioSource.played.Count;
+        ads = Advertisement.shown.Count;
+        loads = SceneManager.loaded.Count;
+        SceneManager.LoadScene(scene);
+        EngineLoop.Frame(0);
+    }
+
+    public static void Main()
+    {
+        PlayerPrefs.Load("playerprefs.txt");
+        Play play = new Play("MainMenu");
+        Console.Write(play.Changes());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() == "") continue;
+            if (Console.IsInputRedirected) Console.WriteLine("> " + line);
+            try
+            {
+                Console.Write(play.Do(line));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e);
+            }
+        }
+    }
+
+    /// <summary>Runs one command; returns what changed on screen, or why nothing was done.</summary>
+    public string Do(string line)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string wrong = Command(w);
+        if (wrong != null) return wrong + "\n";
+        EngineLoop.Frame(0);
+        return Changes();
+    }
+
+    string Command(string[] w)
+    {
+        if (w.Length == 2 && w[0] == "wait")
+        {
+            if (!float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s) || s < 0) return "wait takes seconds";
+            EngineLoop.Run(s);
+            return null;
+        }
+        string[] forms = { "click OBJ", "down OBJ X Y", "drag OBJ X Y", "up OBJ", "enter OBJ TAG", "exit OBJ TAG" };
+        string form = forms.FirstOrDefault(f => f.Split(' ')[0] == w.FirstOrDefault() && f.Split(' ').Length == w.Length);
+        if (form == null) return "commands: wait S, " + string.Join(", ", forms);
+        GameObject go = Scenes.Find(w[1]);
+        if (go == null) return "no object " + w[1];
+        if (!go.activeInHierarchy) return w[1] + " is not shown";
+        if (w[0] == "click")
+        {
+            Button button = go.GetComponent<Button>();
+            if (button == null || !button.interactable || !button.enabled) return w[1] + " is not a pressable button";
+            EventSystem.current.currentSelectedGameObject = go;
+            button.onClick.Invoke();
+            return null;
+        }
+        if (w[0] == "enter" || w[0] == "exit")
+        {
+            GameObject other = Scenes.Find(w[2]) ?? EngineLoop.objects.FirstOrDefault(o => o.tag == w[2]);
+            if (other == null) return "no object or tag " + w[2];
+            Collider mine = go.GetComponent<Collider>(), theirs = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
+            if (mine != null && !mine.enabled || !theirs.enabled || !other.activeInHierarchy) return "no contact: a collider is off";
+            foreach (Component c in go.GetComponents())
+            {
+                MethodInfo m = c.GetType().GetMethod(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (m != null && c is MonoBehaviour) Call(() => m.Invoke(c, new object[] { theirs }));
+            }
+            return null;
+        }
+        PointerEventData data = new PointerEventData();
+        if (w.Length == 4)
+        {
+            if (!float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out data.position.x)
+                || !float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out data.position.y)) return "X and Y are numbers";
+        }
+        bool handled = false;
+        foreach (Component c in go.GetComponents())
+        {
+            if (w[0] == "down" && c is IPointerDownHandler d) { d.OnPointerDown(data); handled = true; }
+            if (w[0] == "drag" && c is IDragHandler g) { g.OnDrag(data); handled = true; }
+            if (w[0] == "up" && c is IPointerUpHandler u) { u.OnPointerUp(data); handled = true; }
+        }
+        return handled ? null : w[1] + " takes no " + w[0];
+    }
+
+    static void Call(Action a)
+    {
+        try
+        {
+            a();
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
+    }
+
+    /// <summary>What the screen shows that changed since the last call: all of it after a scene load.</summary>
+    public string Changes()
+    {
+        List<string> lines = new List<string>();
+        bool loaded = SceneManager.loaded.Count != loads;
+        for (; loads < SceneManager.loaded.Count; loads++) lines.Add("scene: " + SceneManager.loaded[loads]);
+        if (loaded) seen.Clear();
+        Dictionary<GameObject, bool> changed = new Dictionary<GameObject, bool>();
+        List<string> texts = new List<string>();
+        foreach (GameObject go in EngineLoop.objects)
+        {
+            bool on = go.activeInHierarchy;
+            string text = go.GetComponent<Text>()?.text;
+            bool had = seen.TryGetValue(go, out (bool shown, string text) old);
+            if (had ? old.shown != on : on) changed[go] = on;
+            if (on && !string.IsNullOrEmpty(text) && (!had || !old.shown || old.text != text)) texts.Add(go.name + ": \"" + text.Replace("\n", "\\n") + "\"");
+            seen[go] = (on, text);
+        }
+        foreach (GameObject gone in seen.Keys.Where(g => !EngineLoop.objects.Contains(g)).ToList()) seen.Remove(gone);
+        // A child that changed with its parent is left out, but for a scene's first listing.
+        List<GameObject> top = changed.Keys.Where(g => loaded || g.transform.parent == null
+            || !changed.TryGetValue(g.transform.parent.gameObject, out bool p) || p != changed[g]).ToList();
+        string shown = string.Join(", ", top.Where(g => changed[g]).Select(g => g.name));
+        string hidden = string.Join(", ", top.Where(g => !changed[g]).Select(g => g.name));
+        if (shown != "") lines.Add((loaded ? "on screen: " : "shown: ") + shown);
+        if (hidden != "") lines.Add("hidden: " + hidden);
+        lines.AddRange(texts);
+        if (Camera.main != null && Camera.main.fieldOfView != fov)
+        {
+            fov = Camera.main.fieldOfView;
+            lines.Add("camera: field of view " + fov.ToString(CultureInfo.InvariantCulture));
+        }
+        if (AudioSource.played.Count > sounds)
+        {
+            lines.Add("sounds: " + string.Join(", ", AudioSource.played.Skip(sounds).GroupBy(n => n)
+                .Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)));
+            sounds = AudioSource.played.Count;
+        }
+        for (; ads < Advertisement.shown.Count; ads++) lines.Add("ad played: " + Advertisement.shown[ads]);
+        return string.Join("", lines.Select(l => l + "\n"));
+    }
+}
