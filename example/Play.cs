@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
@@ -14,7 +13,7 @@ using UnityEngine.UI;
 
 public class Play
 {
-    readonly Dictionary<GameObject, (bool shown, string text)> seen = new Dictionary<GameObject, (bool, string)>();
+    readonly Dictionary<GameObject, (bool shown, string text, float bar)> seen = new Dictionary<GameObject, (bool, string, float)>();
     float fov = -1;
     int sounds, ads, loads;
 
@@ -85,12 +84,12 @@ public class Play
         {
             GameObject other = Scenes.Find(w[2]) ?? EngineLoop.objects.FirstOrDefault(o => o.tag == w[2]);
             if (other == null) return "no object or tag " + w[2];
-            Collider mine = go.GetComponent<Collider>(), theirs = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
-            if (mine != null && !mine.enabled || !theirs.enabled || !other.activeInHierarchy) return "no contact: a collider is off";
+            Collider mine = go.GetComponent<Collider>(), theirs = other.GetComponent<Collider>();
+            if (mine != null && !mine.enabled || theirs == null || !theirs.enabled || !other.activeInHierarchy) return "no contact: a collider is off or missing";
             foreach (Component c in go.GetComponents())
             {
                 MethodInfo m = c.GetType().GetMethod(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null && c is MonoBehaviour) Call(() => m.Invoke(c, new object[] { theirs }));
+                if (m != null && c is MonoBehaviour) EngineLoop.Call(() => m.Invoke(c, new object[] { theirs }));
             }
             return null;
         }
@@ -110,18 +109,6 @@ public class Play
         return handled ? null : w[1] + " takes no " + w[0];
     }
 
-    static void Call(Action a)
-    {
-        try
-        {
-            a();
-        }
-        catch (TargetInvocationException e)
-        {
-            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-        }
-    }
-
     /// <summary>What the screen shows that changed since the last call: all of it after a scene load.</summary>
     public string Changes()
     {
@@ -135,15 +122,17 @@ public class Play
         {
             bool on = go.activeInHierarchy;
             string text = go.GetComponent<Text>()?.text;
-            bool had = seen.TryGetValue(go, out (bool shown, string text) old);
+            float bar = ((RectTransform)go.transform).anchorMax.x;
+            bool had = seen.TryGetValue(go, out (bool shown, string text, float bar) old);
             if (had ? old.shown != on : on) changed[go] = on;
             if (on && !string.IsNullOrEmpty(text) && (!had || !old.shown || old.text != text)) texts.Add(go.name + ": \"" + text.Replace("\n", "\\n") + "\"");
-            seen[go] = (on, text);
+            if (on && bar != 0 && (!had || !old.shown || Math.Abs(old.bar - bar) >= 0.005f)) texts.Add(go.name + ": bar at " + Math.Round(bar * 100) + "%");
+            seen[go] = (on, text, had && on && Math.Abs(old.bar - bar) < 0.005f ? old.bar : bar);
         }
         foreach (GameObject gone in seen.Keys.Where(g => !EngineLoop.objects.Contains(g)).ToList()) seen.Remove(gone);
-        // A child that changed with its parent is left out, but for a scene's first listing.
-        List<GameObject> top = changed.Keys.Where(g => loaded || g.transform.parent == null
-            || !changed.TryGetValue(g.transform.parent.gameObject, out bool p) || p != changed[g]).ToList();
+        // A child hidden with its parent is left out.
+        List<GameObject> top = changed.Keys.Where(g => changed[g] || g.transform.parent == null
+            || !changed.TryGetValue(g.transform.parent.gameObject, out bool p) || p).ToList();
         string shown = string.Join(", ", top.Where(g => changed[g]).Select(g => g.name));
         string hidden = string.Join(", ", top.Where(g => !changed[g]).Select(g => g.name));
         if (shown != "") lines.Add((loaded ? "on screen: " : "shown: ") + shown);

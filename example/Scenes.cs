@@ -42,7 +42,11 @@ public static class Scenes
     {
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.parent = parent.transform;
-        if (tag != null) go.tag = tag;
+        if (tag != null)
+        {
+            go.tag = tag;
+            go.AddComponent<BoxCollider>();
+        }
         return go;
     }
 
@@ -114,13 +118,13 @@ public static class Scenes
         GameObject player = Obj("player", parent, "Player");
         player.AddComponent<Rigidbody>();
         player.AddComponent<AudioSource>();
-        player.AddComponent<CapsuleCollider>();
         player.AddComponent<UnityStandardAssets.Characters.FirstPerson.RigidbodyFirstPersonController>();
         GameObject camera = Obj("camera", player, "MainCamera");
         camera.AddComponent<Camera>();
         Obj("View", camera).AddComponent<Looking_monster>();
         Obj("Wall", null, "Wall");
-        GameObject monster = Obj("monster", null, "Monster");
+        GameObject monster = Obj("monster");
+        monster.tag = "Monster";
         monster.AddComponent<AudioSource>();
         monster.AddComponent<CapsuleCollider>();
         Obj("monster_face", monster);
@@ -240,7 +244,6 @@ public static class Scenes
         Obj("floating_joystick").AddComponent<FloatingJoystick>();
         Obj("fixed_button").AddComponent<FixedButton>();
         GameObject pc = Obj("PC", null, "PC_main");
-        pc.AddComponent<BoxCollider>();
         PC_main_script pcScript = pc.AddComponent<PC_main_script>();
         GameObject plan = Obj("plan");
         for (int i = 1; i <= 3; i++) Obj("safe" + i, plan);
@@ -353,6 +356,7 @@ public static class Scenes
         Wire(alias, end, wats, chat, light, pcScript, typeOfUse, player.AddComponent<Player_script>(), player.GetComponent<EnterArea>(),
             player.AddComponent<Controller>(), Find("View").GetComponent<Looking_monster>(), death, monster.AddComponent<Monster_anim>());
         Wire(alias, Find("end_area").AddComponent<End_area>());
+        Find("end_area").AddComponent<BoxCollider>();
         At("m_pos", 0, 0, 10);
         Hide("end_area", "end_bg", "plan", "wats_text_UI", "wats_image_momo", "light_problem_bg", "Dead_bg", "momo_end", "monster_face",
             "repair_bg", "run_text", "help_text", "use_button");

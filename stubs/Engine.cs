@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -173,16 +172,22 @@ namespace UnityEngine
             return null;
         }
 
-        static void Call(MonoBehaviour target, MethodInfo m)
+        /// <summary>As the engine does, an exception in a script is logged and the frame goes on.</summary>
+        public static void Call(Action call)
         {
             try
             {
-                m.Invoke(target, null);
+                call();
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Debug.LogError(e is TargetInvocationException ? e.InnerException : e);
             }
+        }
+
+        static void Call(MonoBehaviour target, MethodInfo m)
+        {
+            Call(() => m.Invoke(target, null));
         }
 
         static bool Running(MonoBehaviour b)
@@ -210,7 +215,8 @@ namespace UnityEngine
         public static void Frame(float dt)
         {
             Time.deltaTime = dt * Time.timeScale;
-            clock += Time.deltaTime;
+            // Rounded so that fifty frames of 0.02 s make one second.
+            clock = Math.Round(clock + Time.deltaTime, 6);
             StartAll();
             foreach (GameObject go in objects.ToArray())
             {

@@ -9,7 +9,11 @@ static class Game
     {
         PlayerPrefs.DeleteAll();
         if (language != null) PlayerPrefs.SetString("Language", language);
-        if (phase != 0) PlayerPrefs.SetInt("Phase", phase);
+        if (phase != 0)
+        {
+            PlayerPrefs.SetInt("Phase", phase);
+            PlayerPrefs.SetInt("Hour", phase);
+        }
         Time.timeScale = 1f;
         Advertisement.isInitialized = false;
         Store.Clear();
@@ -39,6 +43,42 @@ static class Game
             all += output;
         }
         return all;
+    }
+
+    /// <summary>
+    /// Plays as a careful player would: hides at the safepoint in a blackout and repairs a
+    /// breakdown at once.
+    /// </summary>
+    public static void Survive(this Play play, float seconds)
+    {
+        Brake_point brake = Get<Brake_point>("Main");
+        Light_problem light = Get<Light_problem>("Main");
+        PC_main_script pc = Get<PC_main_script>("PC");
+        Player_script player = Get<Player_script>("player");
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            if (brake.broken && !brake.fix && !light.light_pr && pc.GetComponent<UnityEngine.Collider>() != null) play.Repair();
+            if (light.light_pr && !player.isSafe && pc.safepoint > 0) play.Do("enter player Safe" + pc.safepoint);
+            EngineLoop.Run(0.5f);
+        }
+    }
+
+    /// <summary>Repairs the broken server at the PC with the code it shows.</summary>
+    public static void Repair(this Play play)
+    {
+        Brake_point brake = Get<Brake_point>("Main");
+        play.Do("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + brake.brokenPoint);
+        foreach (UnityEngine.UI.Text digit in brake.textToEnter) play.Do("click " + Key(digit.text));
+    }
+
+    /// <summary>The keypad key that shows the digit.</summary>
+    public static string Key(string digit)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            if (Text("key_" + i + "_label") == digit) return "key_" + i;
+        }
+        return null;
     }
 
     public static bool Shown(string name)
