@@ -17,6 +17,7 @@ static class Game
         Time.timeScale = 1f;
         Advertisement.isInitialized = false;
         Store.Clear();
+        AudioSource.played.Clear();
         Random.InitState(seed);
         return new Play(scene);
     }
@@ -55,9 +56,16 @@ static class Game
         Light_problem light = Get<Light_problem>("Main");
         PC_main_script pc = Get<PC_main_script>("PC");
         Player_script player = Get<Player_script>("player");
-        for (float t = 0; t < seconds; t += 0.5f)
+        for (float t = 0; t < seconds && UnityEngine.SceneManagement.SceneManager.active == "SampleScene"; t += 0.5f)
         {
             if (brake.broken && !brake.fix && !light.light_pr && pc.GetComponent<UnityEngine.Collider>() != null) play.Repair();
+            for (int i = 1; i <= 3 && !light.light_pr; i++)
+            {
+                Server server = Get<Server>("server_" + i);
+                if (server.load > 0.45f || server.banned || server.isBroken) continue;
+                play.Do("enter player server_" + i, "down use_button 0 0", "wait 2", "up use_button", "exit player server_" + i);
+                t += 2;
+            }
             if (light.light_pr && !player.isSafe && pc.safepoint > 0) play.Do("enter player Safe" + pc.safepoint);
             EngineLoop.Run(0.5f);
         }
