@@ -54,7 +54,7 @@ public class Play
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string wrong = Command(w);
         if (wrong != null) return wrong + "\n";
-        EngineLoop.Frame(0);
+        if (w[0] != "wait") EngineLoop.Frame(0);
         return Changes();
     }
 
