@@ -112,6 +112,19 @@ public static class Scenes
         return go.GetComponent(type) ?? go.AddComponent(type);
     }
 
+    /// <summary>The objects that the fields of the night's and the end's scripts name otherwise.</summary>
+    static Dictionary<string, string> Alias()
+    {
+        return new Dictionary<string, string>
+        {
+            ["main_character"] = "player", ["main_char"] = "player", ["use_field"] = "player", ["main"] = "Main", ["PC_main"] = "PC",
+            ["bg"] = "light_problem_bg", ["MoveJoystick"] = "fixed_joystick", ["joystick"] = "fixed_joystick", ["TouchField"] = "touch_field",
+            ["touchField"] = "touch_field", ["time"] = "time_text", ["button"] = "use_button", ["loadField1"] = "loadbar_1",
+            ["loadField2"] = "loadbar_2", ["loadField3"] = "loadbar_3", ["mainCamera"] = "camera", ["player_trans"] = "camera",
+            ["monster_momo"] = "monster",
+        };
+    }
+
     /// <summary>The player's body: controller, use trigger, areas, camera and view.</summary>
     static GameObject Player(GameObject parent)
     {
@@ -148,6 +161,22 @@ public static class Scenes
         fixedStick.background.sizeDelta = new Vector2(200, 200);
         fixedStick.handle = (RectTransform)Obj("fixed_handle", fixedStick.background.gameObject).transform;
         Obj("touch_field", parent).AddComponent<FixedTouchField>();
+    }
+
+    /// <summary>The messenger button and its message, and the use button for the player's trigger.</summary>
+    static TypeOfUse Messenger_and_use(Wats wats, string button, GameObject player)
+    {
+        GameObject messenger = Button(button, wats.Message_show);
+        Obj("wats_image", messenger);
+        Obj("wats_image_momo", messenger);
+        Obj("wats_text", Obj("wats_text_UI")).AddComponent<Text>();
+        GameObject use = Obj("use_button");
+        Obj("use_button_image", use);
+        TypeOfUse typeOfUse = player.AddComponent<TypeOfUse>();
+        PointerEvents press = use.AddComponent<PointerEvents>();
+        press.down = typeOfUse.ActionAnable;
+        press.up = typeOfUse.ActionDisable;
+        return typeOfUse;
     }
 
     /// <summary>The chat window: four bubbles a side, each with its text.</summary>
@@ -276,28 +305,15 @@ public static class Scenes
         Button("Support_end", events.Support_end, support);
         Button("Buy_no_ads", Obj("Purchaser").AddComponent<PurchaseManager>().Buy_no_ads, support);
         Button("Events_show", events.Events_show);
-        Button("wats", wats.Message_show);
-        Obj("wats_image", Find("wats"));
-        Obj("wats_image_momo", Find("wats"));
-        Obj("wats_text", Obj("wats_text_UI")).AddComponent<Text>();
-        GameObject use = Obj("use_button");
-        Obj("use_button_image", use);
-        TypeOfUse typeOfUse = player.AddComponent<TypeOfUse>();
-        PointerEvents press = use.AddComponent<PointerEvents>();
-        press.down = typeOfUse.ActionAnable;
-        press.up = typeOfUse.ActionDisable;
+        TypeOfUse typeOfUse = Messenger_and_use(wats, "wats", player);
         Trailer trailer = Obj("Trailer").AddComponent<Trailer>();
         Button("Trailer_start", trailer.Trailer_start);
         GameObject monster = Find("monster");
-        Dictionary<string, string> alias = new Dictionary<string, string>
-        {
-            ["main_character"] = "player", ["main_char"] = "player", ["player_rig"] = "player", ["main_character_trans"] = "player",
-            ["main"] = "Main", ["PC_main"] = "PC", ["use_field"] = "player", ["bg"] = "light_problem_bg",
-            ["show_events_button"] = "Events_show", ["show_button"] = "Events_show", ["MoveJoystick"] = "fixed_joystick",
-            ["TouchField"] = "touch_field", ["joystick"] = "fixed_joystick", ["time"] = "time_text", ["button"] = "use_button",
-            ["touchField"] = "touch_field", ["loadField1"] = "loadbar_1", ["loadField2"] = "loadbar_2", ["loadField3"] = "loadbar_3",
-            ["mainCamera"] = "camera", ["player_trans"] = "camera", ["monster_momo"] = "monster", ["ap_8"] = "ap8", ["server3"] = "server_3",
-        };
+        Dictionary<string, string> alias = Alias();
+        alias["player_rig"] = alias["main_character_trans"] = "player";
+        alias["show_events_button"] = alias["show_button"] = "Events_show";
+        alias["ap_8"] = "ap8";
+        alias["server3"] = "server_3";
         Wire(alias, events, clock, light, monsterLight, brake, ban, wats, pcScript, typeOfUse, trailer,
             player.AddComponent<Player_script>(), player.GetComponent<EnterArea>(), Find("Trailer_area").GetComponent<EnterArea>(),
             player.AddComponent<Controller>(), Find("View").GetComponent<Looking_monster>(),
@@ -331,28 +347,13 @@ public static class Scenes
         PC_main_script pcScript = pc.AddComponent<PC_main_script>();
         pcScript.end_scene = true;
         Chat_window(chat, () => { });
-        Button("wats_button", wats.Message_show);
-        Obj("wats_image", Find("wats_button"));
-        Obj("wats_image_momo", Find("wats_button"));
-        Obj("wats_text", Obj("wats_text_UI")).AddComponent<Text>();
+        TypeOfUse typeOfUse = Messenger_and_use(wats, "wats_button", player);
         Obj("sleep_text", Obj("Sleep_text")).AddComponent<Text>();
-        GameObject use = Obj("use_button");
-        Obj("use_button_image", use);
-        TypeOfUse typeOfUse = player.AddComponent<TypeOfUse>();
-        PointerEvents press = use.AddComponent<PointerEvents>();
-        press.down = typeOfUse.ActionAnable;
-        press.up = typeOfUse.ActionDisable;
         GameObject monster = Find("monster");
         Death death = monster.AddComponent<Death>();
         death.ending = true;
-        Dictionary<string, string> alias = new Dictionary<string, string>
-        {
-            ["main_character"] = "player", ["main_char"] = "player", ["main"] = "Main", ["PC_main"] = "PC", ["use_field"] = "player",
-            ["bg"] = "light_problem_bg", ["wats"] = "Chat_GUI", ["MoveJoystick"] = "fixed_joystick", ["TouchField"] = "touch_field",
-            ["joystick"] = "fixed_joystick", ["time"] = "time_text", ["button"] = "use_button", ["touchField"] = "touch_field",
-            ["loadField1"] = "loadbar_1", ["loadField2"] = "loadbar_2", ["loadField3"] = "loadbar_3", ["mainCamera"] = "camera",
-            ["player_trans"] = "camera", ["monster_momo"] = "monster",
-        };
+        Dictionary<string, string> alias = Alias();
+        alias["wats"] = "Chat_GUI";
         Wire(alias, end, wats, chat, light, pcScript, typeOfUse, player.AddComponent<Player_script>(), player.GetComponent<EnterArea>(),
             player.AddComponent<Controller>(), Find("View").GetComponent<Looking_monster>(), death, monster.AddComponent<Monster_anim>());
         Wire(alias, Find("end_area").AddComponent<End_area>());
