@@ -58,19 +58,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class
         {
-            foreach (Component c in components)
-            {
-                if (c is T t) return t;
-            }
-            return null;
+            return GetComponent(typeof(T)) as T;
         }
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T c = new T();
-            c.gameObject = this;
-            components.Add(c);
-            return c;
+            return (T)AddComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
@@ -100,7 +93,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() where T : class
         {
@@ -162,14 +154,17 @@ namespace UnityEngine
             }
         }
 
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+        /// <summary>The script's own method of that name with no parameters, looked up once a type.</summary>
         internal static MethodInfo Method(Type type, string name)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m != null) return m;
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             }
-            return null;
+            return methods[(type, name)] = found;
         }
 
         /// <summary>As the engine does, an exception in a script is logged and the frame goes on.</summary>
@@ -195,16 +190,17 @@ namespace UnityEngine
             return b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
         }
 
-        static void StartAll()
+        /// <summary>Calls Start, or Update, of each running script that has started or not yet.</summary>
+        static void CallAll(string name, bool started)
         {
             foreach (GameObject go in objects.ToArray())
             {
                 foreach (Component c in go.GetComponents())
                 {
-                    if (c is MonoBehaviour b && !b.started && Running(b))
+                    if (c is MonoBehaviour b && b.started == started && Running(b))
                     {
                         b.started = true;
-                        MethodInfo m = Method(b.GetType(), "Start");
+                        MethodInfo m = Method(b.GetType(), name);
                         if (m != null) Call(b, m);
                     }
                 }
@@ -217,18 +213,8 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             // Rounded so that fifty frames of 0.02 s make one second.
             clock = Math.Round(clock + Time.deltaTime, 6);
-            StartAll();
-            foreach (GameObject go in objects.ToArray())
-            {
-                foreach (Component c in go.GetComponents())
-                {
-                    if (c is MonoBehaviour b && b.started && Running(b))
-                    {
-                        MethodInfo m = Method(b.GetType(), "Update");
-                        if (m != null) Call(b, m);
-                    }
-                }
-            }
+            CallAll("Start", false);
+            CallAll("Update", true);
             while (true)
             {
                 Invoke next = null;
@@ -242,10 +228,11 @@ namespace UnityEngine
             }
             if (SceneManagement.SceneManager.pending != null)
             {
-                foreach (GameObject go in objects.ToArray()) Remove(go);
+                foreach (GameObject go in objects) go.destroyed = true;
+                objects.Clear();
                 invokes.Clear();
                 SceneManagement.SceneManager.Build();
-                StartAll();
+                CallAll("Start", false);
             }
         }
 
