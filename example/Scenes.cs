@@ -50,11 +50,6 @@ public static class Scenes
         return go;
     }
 
-    static T Add<T>(GameObject go) where T : Component, new()
-    {
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
     static GameObject Button(string name, Action click, GameObject parent = null, string label = null)
     {
         GameObject go = Obj(name, parent);
@@ -153,14 +148,14 @@ public static class Scenes
         return player;
     }
 
-    static void Joysticks(GameObject parent)
+    static void Joysticks()
     {
-        FixedJoystick fixedStick = Obj("fixed_joystick", parent).AddComponent<FixedJoystick>();
+        FixedJoystick fixedStick = Obj("fixed_joystick").AddComponent<FixedJoystick>();
         fixedStick.background = (RectTransform)Obj("fixed_background", fixedStick.gameObject).transform;
         fixedStick.background.position = new Vector3(150, 150, 0);
         fixedStick.background.sizeDelta = new Vector2(200, 200);
         fixedStick.handle = (RectTransform)Obj("fixed_handle", fixedStick.background.gameObject).transform;
-        Obj("touch_field", parent).AddComponent<FixedTouchField>();
+        Obj("touch_field").AddComponent<FixedTouchField>();
     }
 
     /// <summary>The messenger button and its message, and the use button for the player's trigger.</summary>
@@ -269,7 +264,7 @@ public static class Scenes
         Wats wats = main.AddComponent<Wats>();
         GameObject player = Player(main);
         Obj("Trailer_area", player).AddComponent<EnterArea>().main = Find("monster_home").transform;
-        Joysticks(null);
+        Joysticks();
         Obj("floating_joystick").AddComponent<FloatingJoystick>();
         Obj("fixed_button").AddComponent<FixedButton>();
         GameObject pc = Obj("PC", null, "PC_main");
@@ -341,7 +336,7 @@ public static class Scenes
         Chat chat = main.AddComponent<Chat>();
         Light_problem light = main.AddComponent<Light_problem>();
         GameObject player = Player(main);
-        Joysticks(null);
+        Joysticks();
         GameObject pc = Obj("PC");
         pc.AddComponent<BoxCollider>();
         PC_main_script pcScript = pc.AddComponent<PC_main_script>();

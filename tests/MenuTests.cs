@@ -5,12 +5,12 @@ using Xunit;
 
 public class MenuTests
 {
-    static Play OpenWithSystemLanguage(string locale, string saved)
+    static Play OpenWithSystemLanguage(string locale, string saved, int phase = 0)
     {
         Environment.SetEnvironmentVariable("LC_ALL", locale);
         try
         {
-            return Game.Open("MainMenu", language: saved);
+            return Game.Open("MainMenu", phase: phase, language: saved);
         }
         finally
         {
@@ -21,11 +21,7 @@ public class MenuTests
     [Fact]
     public void M1_first_run_takes_the_system_language_and_a_save_enables_continue()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("Phase", 3);
-        Environment.SetEnvironmentVariable("LC_ALL", "pt_BR.UTF-8");
-        new Play("MainMenu");
-        Environment.SetEnvironmentVariable("LC_ALL", null);
+        OpenWithSystemLanguage("pt_BR.UTF-8", null, phase: 3);
         Assert.Equal("port", PlayerPrefs.GetString("Language"));
         Assert.Equal("Novo Jogo", Game.Text("newgame_text"));
         Assert.Equal("03:00 AM", Game.Text("phase_text"));
