@@ -10,10 +10,13 @@ using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
 
 public class Play
 {
     readonly Dictionary<GameObject, (bool shown, string text, float bar)> seen = new Dictionary<GameObject, (bool, string, float)>();
+    readonly Dictionary<string, Vector3> at = new Dictionary<string, Vector3>();
+    Vector2 move, look;
     float fov = -1;
     int sounds, ads, loads;
 
@@ -115,7 +118,11 @@ public class Play
         List<string> lines = new List<string>();
         bool loaded = SceneManager.loaded.Count != loads;
         for (; loads < SceneManager.loaded.Count; loads++) lines.Add("scene: " + SceneManager.loaded[loads]);
-        if (loaded) seen.Clear();
+        if (loaded)
+        {
+            seen.Clear();
+            at.Clear();
+        }
         Dictionary<GameObject, bool> changed = new Dictionary<GameObject, bool>();
         List<string> texts = new List<string>();
         foreach (GameObject go in EngineLoop.objects)
@@ -149,7 +156,24 @@ public class Play
                 .Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)));
             sounds = AudioSource.played.Count;
         }
+        RigidbodyFirstPersonController body = Scenes.Find("player")?.GetComponent<RigidbodyFirstPersonController>();
+        if (body != null && !body.RunAxis.Equals(move)) lines.Add("move input " + Point(2, (move = body.RunAxis).x, move.y));
+        if (body != null && !body.mouseLook.LookAxis.Equals(look)) lines.Add("look input " + Point(2, (look = body.mouseLook.LookAxis).x, look.y));
+        // The monster and the player, once they have moved a metre since last printed.
+        foreach (GameObject go in new[] { Scenes.Find("monster"), Scenes.Find("player") })
+        {
+            if (go == null || at.TryGetValue(go.name, out Vector3 last) && Vector3.Distance(last, go.transform.position) < 1f) continue;
+            Vector3 p = at[go.name] = go.transform.position;
+            lines.Add(go.name + " at " + Point(0, p.x, p.y, p.z));
+        }
         for (; ads < Advertisement.shown.Count; ads++) lines.Add("ad played: " + Advertisement.shown[ads]);
         return string.Join("", lines.Select(l => l + "\n"));
+    }
+
+    /// <summary>The coordinates, rounded to the given decimals.</summary>
+    static string Point(int decimals, params float[] v)
+    {
+        // Adding 0.0 turns a rounded -0 into 0.
+        return "(" + string.Join(", ", v.Select(f => (Math.Round(f, decimals) + 0.0).ToString(CultureInfo.InvariantCulture))) + ")";
     }
 }

@@ -262,9 +262,10 @@ public static class Scenes
         Brake_point brake = main.AddComponent<Brake_point>();
         Banned_point ban = main.AddComponent<Banned_point>();
         Wats wats = main.AddComponent<Wats>();
+        // The touch controls update before the player's Controller, which reads them in the same frame.
+        Joysticks();
         GameObject player = Player(main);
         Obj("Trailer_area", player).AddComponent<EnterArea>().main = Find("monster_home").transform;
-        Joysticks();
         Obj("floating_joystick").AddComponent<FloatingJoystick>();
         Obj("fixed_button").AddComponent<FixedButton>();
         GameObject pc = Obj("PC", null, "PC_main");
@@ -284,7 +285,7 @@ public static class Scenes
             Server server = servers[i].AddComponent<Server>();
             server.image = Obj("loadbar_" + (i + 1)).AddComponent<Image>();
             brake.servers_loadBar[i] = server.image.gameObject;
-            brake.servers_repair_button[i] = Button("Repair_bg_" + (i + 1), brake.Repair_bg);
+            brake.servers_repair_button[i] = Button("Repair_bg_" + (i + 1), brake.Repair_bg, plan);
         }
         events.servers = light.servers = brake.servers = ban.servers = servers;
         for (int i = 0; i < 10; i++)
@@ -300,6 +301,7 @@ public static class Scenes
         Button("Support_end", events.Support_end, support);
         Button("Buy_no_ads", Obj("Purchaser").AddComponent<PurchaseManager>().Buy_no_ads, support);
         Button("Events_show", events.Events_show);
+        Button("Start2", events.Start2);
         TypeOfUse typeOfUse = Messenger_and_use(wats, "wats", player);
         Trailer trailer = Obj("Trailer").AddComponent<Trailer>();
         Button("Trailer_start", trailer.Trailer_start);
@@ -335,8 +337,8 @@ public static class Scenes
         Wats wats = main.AddComponent<Wats>();
         Chat chat = main.AddComponent<Chat>();
         Light_problem light = main.AddComponent<Light_problem>();
-        GameObject player = Player(main);
         Joysticks();
+        GameObject player = Player(main);
         GameObject pc = Obj("PC");
         pc.AddComponent<BoxCollider>();
         PC_main_script pcScript = pc.AddComponent<PC_main_script>();

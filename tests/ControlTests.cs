@@ -10,10 +10,8 @@ public class ControlTests
     public void G20_joysticks_touch_field_and_button_drive_the_controller()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        play.Do("down fixed_joystick 200 150", "wait 0.02");
-        Assert.Equal(0.5f, Body.RunAxis.x, 3);
-        play.Do("up fixed_joystick", "wait 0.02");
-        Assert.Equal(0f, Body.RunAxis.magnitude);
+        Assert.Contains("move input (0.5, 0)", play.Do("down fixed_joystick 200 150"));
+        Assert.Contains("move input (0, 0)", play.Do("up fixed_joystick"));
         play.Do("down floating_joystick 400 300");
         Assert.True(Game.Shown("floating_background"));
         Assert.Equal(new Vector3(400, 300, 0), Scenes.Find("floating_background").transform.position);
@@ -21,8 +19,7 @@ public class ControlTests
         Assert.Equal(0.5f, Game.Get<FloatingJoystick>("floating_joystick").inputVector.y, 3);
         play.Do("up floating_joystick");
         Assert.False(Game.Shown("floating_background"));
-        play.Do("down touch_field 10 10", "drag touch_field 30 15", "wait 0.02");
-        Assert.Equal(20f, Body.mouseLook.LookAxis.x, 3);
+        Assert.Contains("look input (20, 5)", play.Do("down touch_field 10 10", "drag touch_field 30 15"));
         play.Do("down fixed_button 0 0");
         Assert.True(Game.Get<FixedButton>("fixed_button").Pressed);
         play.Do("up fixed_button");

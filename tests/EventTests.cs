@@ -87,7 +87,7 @@ public class EventTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         Brake.Event_start();
-        Assert.True(Game.Shown("Repair_bg_" + Brake.brokenPoint));
+        Assert.Contains("is not shown", play.Do("click Repair_bg_" + Brake.brokenPoint));
         Assert.Equal("30", Game.Text("timer_text"));
         play.Do("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + Brake.brokenPoint);
         Assert.True(Game.Shown("plan"));

@@ -201,8 +201,7 @@ public class NightTests
     public void G19_start2_brings_a_blackout_two_seconds_later()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        Game.Get<Events>("Main").Start2();
-        play.Do("wait 1.9");
+        play.Do("click Start2", "wait 1.9");
         Assert.False(Game.Get<Light_problem>("Main").light_pr);
         play.Do("wait 0.2");
         Assert.True(Game.Get<Light_problem>("Main").light_pr);
