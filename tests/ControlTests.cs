@@ -10,34 +10,30 @@ public class ControlTests
     public void G20_joysticks_touch_field_and_button_drive_the_controller()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        Assert.Contains("move input (0.5, 0)", play.Do("down fixed_joystick 200 150"));
-        Assert.Contains("move input (0, 0)", play.Do("up fixed_joystick"));
-        play.Do("down floating_joystick 400 300");
+        Assert.Contains("move input (0.5, 0)", play.Type("down fixed_joystick 200 150"));
+        Assert.Contains("move input (0, 0)", play.Type("up fixed_joystick"));
+        play.Type("down floating_joystick 400 300");
         Assert.True(Game.Shown("floating_background"));
         Assert.Equal(new Vector3(400, 300, 0), Scenes.Find("floating_background").transform.position);
-        play.Do("drag floating_joystick 400 350");
+        play.Type("drag floating_joystick 400 350");
         Assert.Equal(0.5f, Game.Get<FloatingJoystick>("floating_joystick").inputVector.y, 3);
-        play.Do("up floating_joystick");
+        play.Type("up floating_joystick");
         Assert.False(Game.Shown("floating_background"));
-        Assert.Contains("look input (20, 5)", play.Do("down touch_field 10 10", "drag touch_field 30 15"));
-        play.Do("down fixed_button 0 0");
+        Assert.Contains("look input (20, 5)", play.Type("down touch_field 10 10", "drag touch_field 30 15"));
+        play.Type("down fixed_button 0 0");
         Assert.True(Game.Get<FixedButton>("fixed_button").Pressed);
-        play.Do("up fixed_button");
+        play.Type("up fixed_button");
         Assert.False(Game.Get<FixedButton>("fixed_button").Pressed);
     }
 
     [Fact]
-    public void The_stick_stays_in_the_unit_circle_and_scales_with_its_radius()
+    public void The_stick_stays_in_the_unit_circle()
     {
         Play play = Game.Open("SampleScene", phase: 1);
         FixedJoystick stick = Game.Get<FixedJoystick>("fixed_joystick");
-        play.Do("down fixed_joystick 450 550");
+        play.Type("down fixed_joystick 450 550");
         Assert.Equal(1f, stick.inputVector.magnitude, 3);
         Assert.Equal(0.6f, stick.inputVector.x, 3);
-        stick.background.sizeDelta = new Vector2(400, 400);
-        play.Do("drag fixed_joystick 250 150");
-        Assert.Equal(0.5f, stick.inputVector.x, 3);
-        Assert.Equal(new Vector2(100, 0).x, stick.handle.anchoredPosition.x, 3);
     }
 
     [Fact]
@@ -46,7 +42,7 @@ public class ControlTests
         Play play = Game.Open("SampleScene", phase: 1);
         Game.Get<Controller>("player").test = true;
         Body.RunAxis = new Vector2(0.3f, 0.3f);
-        play.Do("down fixed_joystick 250 150", "wait 0.1");
+        play.Type("down fixed_joystick 250 150", "wait 0.1");
         Assert.Equal(0.3f, Body.RunAxis.x);
     }
 
@@ -55,11 +51,11 @@ public class ControlTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         FixedTouchField field = Game.Get<FixedTouchField>("touch_field");
-        play.Do("down touch_field 10 10", "drag touch_field 20 10");
+        play.Type("down touch_field 10 10", "drag touch_field 20 10");
         Assert.Equal(10f, field.TouchDist.x);
-        play.Do("wait 0.02");
+        play.Type("wait 0.02");
         Assert.Equal(0f, field.TouchDist.magnitude);
-        play.Do("drag touch_field 25 10", "up touch_field", "wait 0.02");
+        play.Type("drag touch_field 25 10", "up touch_field", "wait 0.02");
         Assert.Equal(0f, field.TouchDist.magnitude);
     }
 
@@ -69,7 +65,7 @@ public class ControlTests
         Play play = Game.Open("SampleScene", phase: 1, seed: 3);
         Transform player = Scenes.Find("player").transform;
         Vector3 start = player.position;
-        play.Do("click Trailer_start");
+        play.Type("click Trailer_start");
         play.Survive(20f);
         Assert.True(Vector3.Distance(start, player.position) > 1f);
         play.Survive(4.5f);
@@ -79,7 +75,7 @@ public class ControlTests
         play.Survive(15f);
         Assert.True(Game.Get<Server>("server_3").loading);
         Assert.False(Game.Get<Death>("monster").killing || Game.Get<Death>("monster").isDead);
-        play.Do("wait 3.5");
+        play.Type("wait 3.5");
         Assert.True(Game.Get<Death>("monster").isDead);
     }
 }

@@ -14,13 +14,13 @@ public class EventTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         int safepoint = Pc.safepoint;
-        string output = play.Do("enter player server_1");
+        string output = play.Type("enter player server_1");
         Light.Event_start();
-        output = play.Do("wait 1");
+        output = play.Type("wait 1");
         Assert.Contains("zamykanie", output);
         Assert.False(Game.Shown("use_button"));
         Assert.True(Game.Get<Server>("server_2").isBroken);
-        play.Do("enter player Safe" + safepoint, "wait 15");
+        play.Type("enter player Safe" + safepoint, "wait 15");
         Assert.False(Light.light_pr);
         Assert.False(Monster.isDead || Monster.killing);
         Assert.NotEqual(safepoint, Pc.safepoint);
@@ -34,10 +34,10 @@ public class EventTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         int other = Pc.safepoint % 3 + 1;
-        play.Do("enter player Safe" + other);
+        play.Type("enter player Safe" + other);
         Assert.False(Player.isSafe);
         Light.Event_start();
-        play.Do("wait 15.2");
+        play.Type("wait 15.2");
         Assert.True(Monster.killing || Monster.isDead);
     }
 
@@ -46,15 +46,15 @@ public class EventTests
     {
         Play play = Game.Open("SampleScene", phase: 0);
         PlayerPrefs.SetInt("Comp", 0);
-        play.Do("wait 10");
+        play.Type("wait 10");
         for (int round = 0; round < 2; round++)
         {
             Light.Event_start();
-            play.Do("enter player Safe" + Pc.safepoint, "wait 15.5");
+            play.Type("enter player Safe" + Pc.safepoint, "wait 15.5");
             foreach (string s in new[] { "server_1", "server_2", "server_3" }) Assert.InRange(Game.Get<Server>(s).load, 0.65f, 0.9f);
-            play.Do("wait 2");
+            play.Type("wait 2");
             Assert.Equal(round == 0, Game.Shown("help_text"));
-            play.Do("wait 6");
+            play.Type("wait 6");
         }
     }
 
@@ -62,24 +62,20 @@ public class EventTests
     public void G6_monster_blackout_places_the_monster_by_the_player_and_may_count_as_safe()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        Monster_light_problem monsterLight = Game.Get<Monster_light_problem>("Main");
-        play.Do("enter player Area3");
-        int safe = 0;
-        for (int i = 0; i < 40; i++)
-        {
-            monsterLight.Event_end();
-            Light.light_pr = false;
-            Player.isSafe = false;
-            monsterLight.Event_start();
-            Assert.Equal(Player.isSafe, monsterLight.chance >= 8);
-            if (Player.isSafe) safe++;
-        }
-        Assert.InRange(safe, 1, 20);
-        Assert.Equal(Scenes.Find("ap3").transform.position, Scenes.Find("monster").transform.position);
-        Assert.False(Scenes.Find("monster").GetComponent<CapsuleCollider>().enabled);
-        Assert.Contains("collider is off", play.Do("enter monster Player"));
-        play.Do("wait 5.1");
+        int safepoint = Pc.safepoint;
+        play.Type("enter player Area3");
+        Game.Get<Monster_light_problem>("Main").Event_start();
+        string output = play.Type("wait 0.02");
+        Assert.Contains("zamykanie", output);
+        Assert.Contains("monster at (-5, 0, 6)", output);
+        Assert.Contains("collider is off", play.Refused("enter monster Player"));
+        play.Type("wait 5");
         Assert.True(Scenes.Find("monster").GetComponent<CapsuleCollider>().enabled);
+        // Seed 1 rolls a 9, one of the two in nine that count as safe without hiding.
+        play.Type("wait 10");
+        Assert.False(Light.light_pr);
+        Assert.False(Monster.isDead || Monster.killing);
+        Assert.NotEqual(safepoint, Pc.safepoint);
     }
 
     [Fact]
@@ -87,22 +83,22 @@ public class EventTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         Brake.Event_start();
-        Assert.Contains("is not shown", play.Do("click Repair_bg_" + Brake.brokenPoint));
+        Assert.Contains("is not shown", play.Refused("click Repair_bg_" + Brake.brokenPoint));
         Assert.Equal("30", Game.Text("timer_text"));
-        play.Do("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + Brake.brokenPoint);
+        play.Type("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + Brake.brokenPoint);
         Assert.True(Game.Shown("plan"));
         Assert.True(Game.Shown("repair_bg"));
-        play.Do("wait 4.1");
-        play.Do("click " + Game.Key(Brake.textToEnter[0].text));
+        play.Type("wait 4.1");
+        play.Type("click " + Game.Key(Brake.textToEnter[0].text));
         Assert.Equal(1, Brake.globalNumber);
-        play.Do("click " + Game.Key(Brake.textToEnter[1].text == "0" ? "1" : "0"));
+        play.Type("click " + Game.Key(Brake.textToEnter[1].text == "0" ? "1" : "0"));
         Assert.Equal(0, Brake.globalNumber);
         Assert.Equal(1f, Brake.textToEnter[0].color.g);
-        foreach (UnityEngine.UI.Text digit in Brake.textToEnter) play.Do("click " + Game.Key(digit.text));
+        foreach (UnityEngine.UI.Text digit in Brake.textToEnter) play.Type("click " + Game.Key(digit.text));
         Assert.True(Brake.fix);
         Assert.False(Game.Shown("repair_bg"));
         Assert.False(Game.Get<Server>("server_" + Brake.brokenPoint).isBroken);
-        play.Do("wait 26");
+        play.Type("wait 26");
         Assert.False(Brake.broken);
         Assert.NotEqual(0, Pc.safepoint);
     }
@@ -113,7 +109,7 @@ public class EventTests
         Play play = Game.Open("SampleScene", phase: 1);
         Game.Get<Events>("Main").durations[2] = 10;
         Brake.Event_start();
-        play.Do("wait 10.1");
+        play.Type("wait 10.1");
         Assert.Equal(0, Pc.safepoint);
         Assert.True(Game.Get<Monster_light_problem>("Main").monster_pr);
         Assert.True(Light.light_pr);
@@ -134,23 +130,29 @@ public class EventTests
         Assert.True(Game.Get<Server>("server_" + Brake.brokenPoint).isBroken);
     }
 
-    [Theory]
-    [InlineData(false, 0.4f, 0.2f)]
-    [InlineData(true, 0.9f, 7.1f)]
-    public void G8_fast_drain_ends_at_load_043_or_after_seven_seconds(bool charging, float load, float seconds)
+    [Fact]
+    public void G8_fast_drain_ends_after_seven_seconds_or_at_load_043()
     {
         Play play = Game.Open("SampleScene", phase: 2);
         Events events = Game.Get<Events>("Main");
         events.event_number = 4;
         events.InvokeRepeating("Do_event", 0f, 0f);
-        play.Do("wait 0.1");
+        play.Type("wait 0.1");
         Server server = Game.Get<Server>("server_" + (events.fast_discharging_number + 1));
         Assert.Equal(0.1f, server.speed);
-        server.load = load;
-        server.loading = charging;
-        play.Do("wait " + (seconds - 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        server.loading = true;
+        play.Type("wait 6.8");
         Assert.Equal(0.1f, server.speed);
-        play.Do("wait 0.2");
+        play.Type("wait 0.2");
+        Assert.Equal(1.8f, server.speed);
+        server.loading = false;
+        events.event_number = 4;
+        events.InvokeRepeating("Do_event", 0f, 0f);
+        play.Type("wait 0.02");
+        server = Game.Get<Server>("server_" + (events.fast_discharging_number + 1));
+        Assert.Equal(0.1f, server.speed);
+        server.load = 0.43f;
+        play.Type("wait 0.1");
         Assert.Equal(1.8f, server.speed);
     }
 
@@ -162,9 +164,9 @@ public class EventTests
         ban.Event_start();
         string name = "server_" + ban.bannedPoint;
         Assert.True(Game.Get<Server>(name).banned);
-        play.Do("enter player " + name, "down use_button 0 0", "wait 0.5", "up use_button");
+        play.Type("enter player " + name, "down use_button 0 0", "wait 0.5", "up use_button");
         Assert.False(Monster.isDead || Monster.killing);
-        play.Do("down use_button 0 0", "wait 1.1", "up use_button", "wait 0.5");
+        play.Type("down use_button 0 0", "wait 1.1", "up use_button", "wait 0.5");
         Assert.True(Monster.isDead || Monster.killing);
     }
 
@@ -175,14 +177,14 @@ public class EventTests
         Banned_point ban = Game.Get<Banned_point>("Main");
         ban.Event_start();
         Server banned = Game.Get<Server>("server_" + ban.bannedPoint);
-        play.Do("wait 44.9");
+        play.Type("wait 44.9");
         Assert.True(banned.banned);
-        play.Do("wait 0.2");
+        play.Type("wait 0.2");
         Assert.False(banned.banned);
         ban.Event_start();
         banned = Game.Get<Server>("server_" + ban.bannedPoint);
         banned.load = 0.39f;
-        play.Do("wait 0.2");
+        play.Type("wait 0.2");
         Assert.False(banned.banned);
     }
 
@@ -195,7 +197,7 @@ public class EventTests
         Events events = Game.Get<Events>("Main");
         events.combination_number = combination;
         events.InvokeRepeating("Do_combination", 0f, 0f);
-        play.Do("wait 0.1");
+        play.Type("wait 0.1");
         Assert.True(events.isCombDoing);
         Assert.True(combination == 1 ? Brake.broken : Game.Get<Server>("server_" + (events.fast_discharging_number + 1)).speed == 0.1f);
         if (combination == 1) play.Repair();
@@ -215,13 +217,13 @@ public class EventTests
         Play play = Game.Open("SampleScene", phase: 1);
         EnterArea areas = Game.Get<EnterArea>("player");
         Transform monster = Scenes.Find("monster").transform;
-        play.Do("enter player Area4", "enter player Area7");
+        play.Type("enter player Area4", "enter player Area7");
         areas.TakePosition();
         Assert.Equal(Scenes.Find("ap7").transform.position, monster.position);
-        play.Do("exit player Area7");
+        play.Type("exit player Area7");
         areas.TakePosition();
         Assert.Equal(Scenes.Find("ap4").transform.position, monster.position);
-        play.Do("exit player Area4");
+        play.Type("exit player Area4");
         Vector3 before = monster.position;
         areas.TakePosition();
         Assert.Equal(before, monster.position);

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -32,18 +33,29 @@ static class Game
         return Get<UnityEngine.UI.Text>(name).text;
     }
 
-    /// <summary>Runs the commands, one a line; fails on one that was refused.</summary>
-    public static string Do(this Play play, params string[] commands)
+    /// <summary>What the example answers when it refuses a command.</summary>
+    static readonly Regex refusal = new Regex(@"^(wait takes seconds|commands: .*|no object .*|no contact: .*|X and Y are numbers"
+        + @"|\S+ is not shown|\S+ is not a pressable button|\S+ takes no \w+)\n$");
+
+    /// <summary>Types the commands, one a line, as into the example; fails on one that was refused.</summary>
+    public static string Type(this Play play, params string[] commands)
     {
         string all = "";
         foreach (string c in commands)
         {
             string output = play.Do(c);
-            Xunit.Assert.DoesNotContain("not a pressable", output);
-            Xunit.Assert.DoesNotContain("not shown", output);
+            Xunit.Assert.False(refusal.IsMatch(output), c + ": " + output);
             all += output;
         }
         return all;
+    }
+
+    /// <summary>Types a command that the example must refuse; returns its answer.</summary>
+    public static string Refused(this Play play, string command)
+    {
+        string output = play.Do(command);
+        Xunit.Assert.Matches(refusal, output);
+        return output;
     }
 
     /// <summary>
@@ -63,10 +75,10 @@ static class Game
             {
                 Server server = Get<Server>("server_" + i);
                 if (server.load > 0.45f || server.banned || server.isBroken) continue;
-                play.Do("enter player server_" + i, "down use_button 0 0", "wait 2", "up use_button", "exit player server_" + i);
+                play.Type("enter player server_" + i, "down use_button 0 0", "wait 2", "up use_button", "exit player server_" + i);
                 t += 2;
             }
-            if (light.light_pr && !player.isSafe && pc.safepoint > 0) play.Do("enter player Safe" + pc.safepoint);
+            if (light.light_pr && !player.isSafe && pc.safepoint > 0) play.Type("enter player Safe" + pc.safepoint);
             EngineLoop.Run(0.5f);
         }
     }
@@ -75,8 +87,8 @@ static class Game
     public static void Repair(this Play play)
     {
         Brake_point brake = Get<Brake_point>("Main");
-        play.Do("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + brake.brokenPoint);
-        foreach (UnityEngine.UI.Text digit in brake.textToEnter) play.Do("click " + Key(digit.text));
+        play.Type("enter player PC", "down use_button 0 0", "up use_button", "exit player PC", "click Repair_bg_" + brake.brokenPoint);
+        foreach (UnityEngine.UI.Text digit in brake.textToEnter) play.Type("click " + Key(digit.text));
     }
 
     /// <summary>The keypad key that shows the digit.</summary>

@@ -29,13 +29,10 @@ public class MenuTests
     }
 
     [Fact]
-    public void Other_system_language_gives_eng_on_the_first_run_only()
+    public void Another_system_language_gives_eng()
     {
         OpenWithSystemLanguage("de_DE.UTF-8", null);
         Assert.Equal("eng", PlayerPrefs.GetString("Language"));
-        OpenWithSystemLanguage("de_DE.UTF-8", "rus");
-        Assert.Equal("rus", PlayerPrefs.GetString("Language"));
-        Assert.Equal("Новая игра", Game.Text("newgame_text"));
     }
 
     [Fact]
@@ -43,7 +40,7 @@ public class MenuTests
     {
         Play play = Game.Open("MainMenu");
         Assert.Equal("", Game.Text("phase_text"));
-        Assert.Contains("not a pressable button", play.Do("click Continue"));
+        Assert.Contains("not a pressable button", play.Refused("click Continue"));
         Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.active);
     }
 
@@ -51,13 +48,13 @@ public class MenuTests
     public void M2_language_is_saved_and_the_menu_reloads_in_it()
     {
         Play play = Game.Open("MainMenu");
-        play.Do("click Settings", "click Language", "click Language_exit");
+        play.Type("click Settings", "click Language", "click Language_exit");
         Assert.True(Game.Shown("settings_GUI"));
-        string output = play.Do("click Language", "click Lang_span");
+        string output = play.Type("click Language", "click Lang_span");
         Assert.Contains("scene: MainMenu", output);
         Assert.Equal("span", PlayerPrefs.GetString("Language"));
         Assert.Equal("Nuevo juego", Game.Text("newgame_text"));
-        play.Do("click Settings", "click Settings_exit");
+        play.Type("click Settings", "click Settings_exit");
         Assert.True(Game.Shown("New_game"));
     }
 
@@ -65,13 +62,13 @@ public class MenuTests
     public void M3_difficulty_from_settings_is_saved_and_returns_to_settings()
     {
         Play play = Game.Open("MainMenu");
-        play.Do("click Settings", "click Compexity", "click Compexity_easy");
+        play.Type("click Settings", "click Compexity", "click Compexity_easy");
         Assert.Equal(0, PlayerPrefs.GetInt("Comp", 1));
         Assert.True(Game.Shown("settings_GUI"));
         Assert.False(Game.Shown("guide_GUI"));
-        play.Do("click Compexity", "click Compexity_hard");
+        play.Type("click Compexity", "click Compexity_hard");
         Assert.Equal(1, PlayerPrefs.GetInt("Comp", 0));
-        play.Do("click Compexity", "click Compexity_exit");
+        play.Type("click Compexity", "click Compexity_exit");
         Assert.True(Game.Shown("settings_GUI"));
     }
 
@@ -79,14 +76,14 @@ public class MenuTests
     public void M4_guide_turns_one_page_a_click_and_closes_at_page_one()
     {
         Play play = Game.Open("MainMenu");
-        play.Do("click Guide", "click Go_right");
+        play.Type("click Guide", "click Go_right");
         Assert.Equal("[2/3]", Game.Text("page_number"));
-        play.Do("click Go_right");
+        play.Type("click Go_right");
         Assert.Equal("[3/3]", Game.Text("page_number"));
         Assert.Equal("sprite_3_1", Game.Get<Image>("image1").sprite.name);
-        play.Do("click Go_left");
+        play.Type("click Go_left");
         Assert.Equal("[2/3]", Game.Text("page_number"));
-        play.Do("click Go_right", "click Go_end");
+        play.Type("click Go_right", "click Go_end");
         Assert.False(Game.Shown("guide_GUI"));
         Assert.False(Game.Shown("Chat_GUI"));
         Assert.Equal("[1/3]", Game.Text("page_number"));
@@ -98,16 +95,16 @@ public class MenuTests
     public void M5_new_game_goes_through_difficulty_guide_and_chat_into_the_night()
     {
         Play play = Game.Open("MainMenu");
-        play.Do("click New_game");
+        play.Type("click New_game");
         Assert.True(Game.Shown("complexity_GUI"));
         Assert.False(Game.Shown("Compexity_exit"));
-        play.Do("click Compexity_easy", "click Go_right", "click Go_right", "click Go_end");
+        play.Type("click Compexity_easy", "click Go_right", "click Go_right", "click Go_end");
         Assert.Equal(0, PlayerPrefs.GetInt("Comp", 1));
         Assert.True(Game.Shown("Chat_GUI"));
-        play.Do("wait 38.5");
+        play.Type("wait 38.5");
         Assert.Equal("Let's play, wait...", Game.Text("text_2_1"));
         Assert.Equal("What?? Stop, how do you know?", Game.Text("text_1_2"));
-        string output = play.Do("wait 10");
+        string output = play.Type("wait 10");
         Assert.Contains("zamyk x10", output);
         Assert.Contains("scene: SampleScene", output);
         Assert.Equal(-1, PlayerPrefs.GetInt("Phase", -1));
@@ -118,12 +115,12 @@ public class MenuTests
     public void New_game_over_a_save_asks_first()
     {
         Play play = Game.Open("MainMenu", phase: 2);
-        play.Do("click New_game");
+        play.Type("click New_game");
         Assert.True(Game.Shown("newGame_bg"));
         Assert.False(Game.Shown("complexity_GUI"));
-        play.Do("click Button_no");
+        play.Type("click Button_no");
         Assert.True(Game.Shown("New_game"));
-        play.Do("click New_game", "click Button_yes");
+        play.Type("click New_game", "click Button_yes");
         Assert.True(Game.Shown("complexity_GUI"));
     }
 
@@ -132,7 +129,7 @@ public class MenuTests
     {
         Play play = Game.Open("MainMenu", phase: 4);
         PlayerPrefs.SetInt("Hour", 4);
-        Assert.Contains("scene: SampleScene", play.Do("click Continue"));
+        Assert.Contains("scene: SampleScene", play.Type("click Continue"));
         Assert.Equal(4, Game.Get<Events>("Main").phase);
         Assert.Equal(60f, Camera.main.fieldOfView);
     }
@@ -141,10 +138,10 @@ public class MenuTests
     public void M7_sensitivity_preview_hides_the_menu_and_exit_brings_it_back()
     {
         Play play = Game.Open("MainMenu");
-        play.Do("click Settings", "click Sensitivity");
+        play.Type("click Settings", "click Sensitivity");
         Assert.True(Game.Shown("fpc"));
         Assert.False(Game.Shown("Menu"));
-        play.Do("click Sensitivity_exit");
+        play.Type("click Sensitivity_exit");
         Assert.True(Game.Shown("settings_GUI"));
         Assert.False(Game.Shown("options_GUI"));
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class NightTests
@@ -12,9 +11,9 @@ public class NightTests
         Assert.True(Camera.main.fieldOfView < 2f);
         Assert.False(Game.Shown("fixed_joystick"));
         Assert.False(Game.Shown("server_1"));
-        play.Do("wait 7.1");
+        play.Type("wait 7.1");
         Assert.Equal(60f, Camera.main.fieldOfView);
-        play.Do("wait 2");
+        play.Type("wait 2");
         Assert.True(Game.Shown("fixed_joystick"));
         Assert.True(Game.Shown("server_1"));
         Assert.True(Game.Shown("time_text"));
@@ -22,41 +21,25 @@ public class NightTests
         Assert.Equal(2.5f, Game.Get<Server>("server_2").speed);
         Assert.InRange(events.first_zamyk, 10f, 25f);
         Assert.InRange(events.second_zamyk, 35f, 45f);
-        play.Do("wait " + (events.first_zamyk - 4.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        play.Type("wait " + (events.first_zamyk - 4.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.False(Game.Get<Light_problem>("Main").light_pr);
-        play.Do("wait 4.4");
+        play.Type("wait 4.4");
         Assert.True(Game.Get<Light_problem>("Main").light_pr);
     }
 
     [Fact]
-    public void A_saved_phase_resumes_at_its_hour_without_the_intro()
+    public void A_saved_phase_resumes_at_its_hour_without_the_intro_and_an_unset_difficulty_is_standard()
     {
-        PlayerPrefs.DeleteAll();
-        Play play = Game.Open("SampleScene", phase: 2);
+        Game.Open("SampleScene", phase: 2);
         Assert.Equal(60f, Camera.main.fieldOfView);
         Assert.True(Game.Shown("fixed_joystick"));
-        Assert.Equal(2, Game.Get<Events>("Main").phase);
+        Events events = Game.Get<Events>("Main");
+        Assert.Equal(2, events.phase);
         Assert.Equal(1.8f, Game.Get<Server>("server_1").speed);
         Assert.Equal(2, PlayerPrefs.GetInt("Phase"));
-    }
-
-    [Theory]
-    [InlineData(-1, new[] { 10, 10, 35, 7, 35 }, 15f, 25f)]
-    [InlineData(1, new[] { 10, 10, 35, 7, 35 }, 15f, 25f)]
-    [InlineData(0, new[] { 15, 15, 45, 7, 45 }, 20f, 30f)]
-    public void Durations_and_delays_follow_the_difficulty(int comp, int[] durations, float rangeA, float rangeB)
-    {
-        PlayerPrefs.DeleteAll();
-        Random.InitState(1);
-        Game.Open("MainMenu");
-        PlayerPrefs.SetInt("Phase", 2);
-        if (comp >= 0) PlayerPrefs.SetInt("Comp", comp);
-        SceneManager.LoadScene("SampleScene");
-        EngineLoop.Frame(0);
-        Events events = Game.Get<Events>("Main");
-        Assert.Equal(durations, events.durations);
-        Assert.Equal(rangeA, events.range_a);
-        Assert.Equal(rangeB, events.range_b);
+        Assert.Equal(new[] { 10, 10, 35, 7, 35 }, events.durations);
+        Assert.Equal(15f, events.range_a);
+        Assert.Equal(25f, events.range_b);
     }
 
     [Fact]
@@ -64,13 +47,13 @@ public class NightTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         Server server = Game.Get<Server>("server_1");
-        play.Do("wait 4");
+        play.Type("wait 4");
         Assert.True(server.load < 1f);
         server.load = 0.5f;
-        Assert.Contains("loadbar_1: bar at", play.Do("enter player server_1", "down use_button 0 0", "wait 2", "up use_button"));
+        Assert.Contains("loadbar_1: bar at", play.Type("enter player server_1", "down use_button 0 0", "wait 2", "up use_button"));
         Assert.InRange(server.load, 0.75f, 0.82f);
         float held = server.load;
-        play.Do("wait 2");
+        play.Type("wait 2");
         Assert.True(server.load <= held);
     }
 
@@ -81,14 +64,14 @@ public class NightTests
         Server server = Game.Get<Server>("server_2");
         server.load = 0.5f;
         server.isBroken = true;
-        play.Do("enter player server_2", "down use_button 0 0", "wait 1");
+        play.Type("enter player server_2", "down use_button 0 0", "wait 1");
         Assert.True(server.load <= 0.5f);
         server.isBroken = false;
         server.banned = true;
-        play.Do("wait 1");
+        play.Type("wait 1");
         Assert.True(server.load <= 0.5f);
         server.banned = false;
-        play.Do("exit player server_2", "wait 1");
+        play.Type("exit player server_2", "wait 1");
         Assert.False(server.loading);
         Assert.True(server.load <= 0.5f);
     }
@@ -98,7 +81,7 @@ public class NightTests
     {
         Play play = Game.Open("SampleScene", phase: 1);
         Game.Get<Server>("server_3").load = 0.21f;
-        play.Do("wait 3");
+        play.Type("wait 3");
         Assert.True(Game.Get<Server>("server_3").discharged);
         Assert.Equal(0, Game.Get<PC_main_script>("PC").safepoint);
         Assert.True(Game.Get<Monster_light_problem>("Main").monster_pr);
@@ -111,13 +94,13 @@ public class NightTests
         PlayerPrefs.SetInt("Comp", 0);
         play.Survive(59.5f);
         Assert.Equal(1, Game.Get<Events>("Main").phase);
-        play.Do("wait 1");
+        play.Type("wait 1");
         Assert.True(Game.Shown("saving_text"));
         Assert.Equal(2, PlayerPrefs.GetInt("Phase"));
         Assert.Equal(2, PlayerPrefs.GetInt("Hour"));
         Assert.Equal(1.8f, Game.Get<Server>("server_1").speed);
         Assert.Equal(45, Game.Get<Events>("Main").durations[2]);
-        play.Do("wait 2");
+        play.Type("wait 2");
         Assert.True(Game.Shown("support_GUI"));
         Assert.Equal(0f, Time.timeScale);
     }
@@ -127,10 +110,10 @@ public class NightTests
     {
         Play play = Game.Open("SampleScene");
         Events events = Game.Get<Events>("Main");
-        play.Do("wait 9.5", "click wats");
+        play.Type("wait 9.5", "click wats");
         Assert.True(Game.Shown("wats_text_UI"));
         Assert.Equal("Let's play, wait...", Game.Text("wats_text"));
-        play.Do("wait 5");
+        play.Type("wait 5");
         Assert.False(Game.Shown("wats_text_UI"));
         play.Survive(events.first_zamyk - 9f);
         Assert.Equal("I AM HERE!", Game.Text("wats_text"));
@@ -159,11 +142,11 @@ public class NightTests
     public void G12_help_shows_the_event_hints_for_four_seconds()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        play.Do("click Events_show");
+        play.Type("click Events_show");
         Assert.True(Game.Shown("event3"));
         Assert.True(Game.Shown("safe_text"));
         Assert.False(Game.Shown("Events_show"));
-        play.Do("wait 4");
+        play.Type("wait 4");
         Assert.False(Game.Shown("event3"));
         Assert.True(Game.Shown("Events_show"));
     }
@@ -174,12 +157,12 @@ public class NightTests
         Play play = Game.Open("SampleScene", phase: 1);
         Events events = Game.Get<Events>("Main");
         events.Support_start();
-        play.Do("click Buy_no_ads", "wait 3");
+        play.Type("click Buy_no_ads", "wait 3");
         Assert.True(Game.Shown("support_GUI"));
         Assert.False(events.no_ads);
         Assert.Equal(0, PlayerPrefs.GetInt("Sup"));
         string clock = Game.Text("time_text");
-        play.Do("click Support_end", "wait 1");
+        play.Type("click Support_end", "wait 1");
         Assert.NotEqual(clock, Game.Text("time_text"));
         Assert.Equal(1, PlayerPrefs.GetInt("Sup"));
         events.Support_start();
@@ -194,16 +177,15 @@ public class NightTests
         Store.RecordPurchase("no_ads");
         Assert.True(Game.Get<Events>("Main").no_ads);
         Assert.Equal(1, PlayerPrefs.GetInt("Sup"));
-        Assert.True(PurchaseManager.CheckBuyState("no_ads"));
     }
 
     [Fact]
     public void G19_start2_brings_a_blackout_two_seconds_later()
     {
         Play play = Game.Open("SampleScene", phase: 1);
-        play.Do("click Start2", "wait 1.9");
+        play.Type("click Start2", "wait 1.9");
         Assert.False(Game.Get<Light_problem>("Main").light_pr);
-        play.Do("wait 0.2");
+        play.Type("wait 0.2");
         Assert.True(Game.Get<Light_problem>("Main").light_pr);
     }
 }

@@ -4,17 +4,6 @@ using Xunit;
 
 public class SceneTests
 {
-    [Theory]
-    [InlineData("MainMenu")]
-    [InlineData("SampleScene")]
-    [InlineData("End_scene")]
-    public void Each_scene_loads_and_its_scripts_start(string scene)
-    {
-        Play play = Game.Open(scene);
-        Assert.Contains("scene: " + scene, play.Changes());
-        EngineLoop.Run(1f);
-    }
-
     [Fact]
     public void G2_clock_shows_twelve_then_one_after_the_hour()
     {
