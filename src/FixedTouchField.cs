@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Поле обзора. Пока палец на поле, TouchDist - сколько он прошёл с прошлого кадра; без пальца
-/// ноль.
+/// The look field. While a finger is on it, TouchDist is how far it moved since the last frame;
+/// with no finger, zero.
 /// </summary>
 public class FixedTouchField : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
@@ -13,7 +13,7 @@ public class FixedTouchField : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     public Vector2 PointerOld;
     [HideInInspector]
     public bool Pressed;
-    // Последнее положение пальца.
+    // The finger's last position.
     Vector2 pointer;
 
     void Update()

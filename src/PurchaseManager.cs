@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// Покупки через магазин. Покупка засчитывается только когда магазин сообщает о ней.
+/// Purchases through the store. A purchase counts only once the store reports it.
 /// </summary>
 public class PurchaseManager : MonoBehaviour, IStoreListener
 {
-    // Событие завершённой покупки, на него подписан Events.
+    // A completed purchase; Events subscribes to it.
     public static event Action<PurchaseEventArgs> OnPurchaseNonConsumable;
 
     void Start()
@@ -15,13 +15,13 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         Store.Initialize(this);
     }
 
-    // Кнопка покупки "no-ads" в окне поддержки.
+    // The "no-ads" purchase button in the support window.
     public void Buy_no_ads()
     {
         Store.InitiatePurchase("no_ads");
     }
 
-    // Куплен ли товар id, по данным магазина.
+    // Whether the product id is bought, as the store says.
     public static bool CheckBuyState(string id)
     {
         return Store.WithID(id).hasReceipt;

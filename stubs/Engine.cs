@@ -19,10 +19,6 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 EngineLoop.invokes.RemoveAll(i => i.target == c);
             }
-            if (obj is GameObject go)
-            {
-                EngineLoop.Remove(go);
-            }
         }
     }
 
@@ -143,17 +139,6 @@ namespace UnityEngine
         internal static readonly List<Invoke> invokes = new List<Invoke>();
         internal static double clock;
 
-        internal static void Remove(GameObject go)
-        {
-            go.destroyed = true;
-            objects.Remove(go);
-            invokes.RemoveAll(i => i.target.gameObject == go);
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                Remove(child.gameObject);
-            }
-        }
-
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>The script's own method of that name with no parameters, looked up once a type.</summary>
@@ -248,7 +233,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         public static float timeScale = 1f;
-        public static float time { get { return (float)EngineLoop.clock; } }
     }
 
     public static class Random

@@ -52,7 +52,6 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
     }
 }
 
