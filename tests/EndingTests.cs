@@ -188,7 +188,8 @@ public class EndingTests
     public void The_end_area_kills_180_seconds_after_it_opens()
     {
         Play play = Game.Open("End_scene");
-        play.Type("wait 35", "enter player PC", "down use_button 0 0", "wait 15.1");
+        Game.Get<End_scene_main>("Main").Continue_end();
+        play.Type("wait 0.02");
         Assert.True(Game.Shown("end_area"));
         play.Type("wait 179.8");
         Assert.False(Monster.killing || Monster.isDead);
