@@ -183,6 +183,10 @@ public class Death : MonoBehaviour
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }
+        else
+        {
+            InvokeRepeating("Restart", 2.5f, 0);
+        }
     }
 
     /// <summary>
@@ -216,7 +220,8 @@ public class Death : MonoBehaviour
 
     /// <summary>
     /// Saves Hour and Phase before choosing a restart path so the next run resumes from them.
-    /// ad_counter values 0 and 6 trigger an ad; any other value is incremented.
+    /// ad_counter values 0 and 6 trigger an ad, after which it restarts at 1; any other value is
+    /// incremented.
     /// </summary>
     void U_dead()
     {
@@ -244,7 +249,7 @@ public class Death : MonoBehaviour
                         InvokeRepeating("Restart", 4.5f, 0);
                     }
 
-                    PlayerPrefs.SetInt("ad_counter", 0);
+                    PlayerPrefs.SetInt("ad_counter", 1);
                 }
                 else
                 {

@@ -282,6 +282,7 @@ public class MainMenu_main : MonoBehaviour
         continue_button.SetActive(true);
         guide_button.SetActive(true);
         exit_button.SetActive(true);
+        about_button.SetActive(true);
         mama_logo.SetActive(true);
         newGame_bg.SetActive(false);
     }

@@ -5,7 +5,7 @@ public class Time_main : MonoBehaviour
 {
     public Text time_text;
     public int hour = 12; // Для отладки установите значения часов
-    public int minute = -2; // и минут
+    public int minute = -1; // и минут
     public float secondEqual;
     public GameObject dach; // ночое небо
     public GameObject light; // дневное небо

@@ -68,6 +68,7 @@ public class TypeOfUse : MonoBehaviour
             server = false;
             use_button.SetActive(false);
             obj.GetComponent<Server>().loading = false;
+            obj.GetComponent<Server>().banned_load = 0;
             obj = null;
             rt.sizeDelta = new Vector2(65.26f,65.26f);
             tempColor.a = alpha_level;

@@ -20,6 +20,8 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized;
         /// <summary>The placements shown, for the example to print.</summary>
         public static readonly List<string> shown = new List<string>();
+        /// <summary>Placements that have no ad ready even once initialized.</summary>
+        public static readonly List<string> notReady = new List<string>();
 
         public static void Initialize(string gameId, bool testMode)
         {
@@ -28,7 +30,7 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady() { return isInitialized; }
 
-        public static bool IsReady(string placementId) { return isInitialized; }
+        public static bool IsReady(string placementId) { return isInitialized && !notReady.Contains(placementId); }
 
         public static void Show(string placementId, ShowOptions options)
         {

@@ -32,7 +32,7 @@ public class EndingTests
     }
 
     [Fact]
-    public void A_death_at_ad_counter_6_plays_an_ad_and_resets_the_counter()
+    public void A_death_at_ad_counter_6_plays_an_ad_and_restarts_the_counter_at_1()
     {
         Play play = Game.Open("SampleScene", phase: 1);
         PlayerPrefs.SetInt("ad_counter", 6);
@@ -40,22 +40,24 @@ public class EndingTests
         Monster.Kill();
         string output = play.Type("wait 5.6");
         Assert.Contains("ad played: rewardedVideo", output);
-        Assert.Equal(0, PlayerPrefs.GetInt("ad_counter"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ad_counter"));
         Assert.Contains("scene: MainMenu", play.Type("wait 2.5"));
     }
 
     [Theory]
-    [InlineData(true, true)]
-    [InlineData(false, false)]
-    public void No_ad_when_no_ads_is_bought_or_none_is_ready_and_the_menu_still_comes(bool noAds, bool ready)
+    [InlineData(true, true, true)]
+    [InlineData(false, false, false)]
+    [InlineData(false, true, false)]
+    public void No_ad_when_no_ads_is_bought_or_none_is_ready_and_the_menu_still_comes(bool noAds, bool ready, bool rewardedReady)
     {
         Play play = Game.Open("SampleScene", phase: 1);
         PlayerPrefs.SetInt("ad_counter", 6);
         play.Type("wait 2.1");
         UnityEngine.Advertisements.Advertisement.isInitialized = ready;
+        if (!rewardedReady) UnityEngine.Advertisements.Advertisement.notReady.Add("rewardedVideo");
         Game.Get<Events>("Main").no_ads = noAds;
         Monster.Kill();
-        string output = play.Type("wait 6");
+        string output = play.Type("wait 8.1");
         Assert.DoesNotContain("ad played", output);
         Assert.Contains("scene: MainMenu", output);
     }

@@ -17,6 +17,7 @@ static class Game
         }
         Time.timeScale = 1f;
         Advertisement.isInitialized = false;
+        Advertisement.notReady.Clear();
         Store.Clear();
         AudioSource.played.Clear();
         Random.InitState(seed);

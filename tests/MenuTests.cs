@@ -120,6 +120,7 @@ public class MenuTests
         Assert.False(Game.Shown("complexity_GUI"));
         play.Type("click Button_no");
         Assert.True(Game.Shown("New_game"));
+        Assert.True(Game.Shown("about_button"));
         play.Type("click New_game", "click Button_yes");
         Assert.True(Game.Shown("complexity_GUI"));
     }
