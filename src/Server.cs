@@ -44,7 +44,7 @@ public class Server : MonoBehaviour
     void Time1(){
         if(load > 0.2){ 
             InvokeRepeating("Time1",speed,0); 
-            if(loading == false && isBroken == false){load -= 0.01f;rt.anchorMax = new Vector2((float)load,0.6998643f);}
+            if(loading == false && isBroken == false){load -= 0.01f;rt.anchorMax = new Vector2(load,0.6998643f);}
         }
         else{if(discharged == false){discharged = true;main.GetComponent<Brake_point>().broken = true;main.GetComponent<Brake_point>().Event_end();}; }
     }
@@ -53,7 +53,7 @@ public class Server : MonoBehaviour
     /// builds banned_load instead and flashes child 2 for 0.05 s.
     /// </summary>
     void CheckLoading(){
-        if(loading == true && load < 1 && isBroken == false && banned == false){load += 0.015f;rt.anchorMax = new Vector2((float)load,0.6998643f);}
+        if(loading == true && load < 1 && isBroken == false && banned == false){load += 0.015f;rt.anchorMax = new Vector2(load,0.6998643f);}
         if(loading == true && isBroken == false && banned == true){banned_load += 0.1f;gameObject.transform.GetChild(2).gameObject.SetActive(true);InvokeRepeating("setActive_false",0.05f,0);}
         // banned lifts only once load falls under 0.4.
         if(load < 0.4){banned = false;}

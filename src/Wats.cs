@@ -92,13 +92,13 @@ public class Wats : MonoBehaviour
     public void Wats_start()
 	{
 		// Начать серии сообщений.
-		InvokeRepeating ("First_message", (float) 20, (float) 0);
+		InvokeRepeating ("First_message", 20, 0);
 		// Delays count in seconds from this call. The first message comes after 20 s, and the
 		// second 4 s before first_zamyk, so first_zamyk 60 gives 56 s.
-		InvokeRepeating ("Second_message", gameObject.GetComponent <Events> ().first_zamyk - (float) 4, (float) 0);
+		InvokeRepeating ("Second_message", gameObject.GetComponent <Events> ().first_zamyk - 4, 0);
 		// The third comes 4 s before second_zamyk. Both values are read once, here, so changing
 		// them later does not move the messages.
-		InvokeRepeating ("Third_message", gameObject.GetComponent <Events> ().second_zamyk - (float) 4, (float) 0);
+		InvokeRepeating ("Third_message", gameObject.GetComponent <Events> ().second_zamyk - 4, 0);
 	}
 
 	// Первое сообщение.
@@ -258,7 +258,7 @@ public class Wats : MonoBehaviour
 			wats_text_UI.SetActive (true);
 
 			// Начать закрытие сообщения.
-			InvokeRepeating ("Message_end", (float) 10, (float) 0);
+			InvokeRepeating ("Message_end", 10, 0);
 		}
     }
 
@@ -293,7 +293,7 @@ public class Wats : MonoBehaviour
 			wats_text_UI.SetActive (true);
 
 			// Отключить Wats.
-			InvokeRepeating ("Message_hide", (float) 5, (float) 0);
+			InvokeRepeating ("Message_hide", 5, 0);
 		}
 	}
 
@@ -424,7 +424,7 @@ public class Wats : MonoBehaviour
 			}
 
 			// Ожидать время события минус случайные от 2 до 10 секунд.
-			InvokeRepeating ("Message", gameObject.GetComponent <Events> ().time - Random.Range (2f, 10f), (float) 0);
+			InvokeRepeating ("Message", gameObject.GetComponent <Events> ().time - Random.Range (2f, 10f), 0);
 		}
 
 		// This check is independent of the one above. When both hold, this block overwrites
@@ -533,7 +533,7 @@ public class Wats : MonoBehaviour
             }
 
             // Ожидать время события минус случайные от 2 до 10 секунд.
-            InvokeRepeating("Message", gameObject.GetComponent <Events>().time - Random.Range(2f, 10f), (float)0);
+            InvokeRepeating("Message", gameObject.GetComponent <Events>().time - Random.Range(2f, 10f), 0);
 		}
 	}
 }
