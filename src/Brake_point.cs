@@ -1,14 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.SocialPlatforms.Impl;
 
 public class Brake_point : MonoBehaviour
 {
     public GameObject PC_main;
     public GameObject player;
     public GameObject repair_bg;
-    public UnityEngine.UI.Text timer_text;
+    public Text timer_text;
     public Text[] textButtonArr = new Text[10];
     public Text[] textToEnter = new Text[5];
 

@@ -379,11 +379,3 @@ namespace UnityEngine
     {
     }
 }
-
-namespace UnityEngine.SocialPlatforms.Impl
-{
-    // Only imported by the scripts; a namespace needs a type to exist.
-    internal static class Placeholder
-    {
-    }
-}
