@@ -97,7 +97,7 @@ public class Death : MonoBehaviour
 
         if (killing || isDead || prepare_killing)
         {
-            player_trans.transform.parent.LookAt(transform);
+            player_trans.parent.LookAt(transform);
         }
 
 

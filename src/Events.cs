@@ -589,10 +589,9 @@ public class Events : MonoBehaviour
         // through End_combination, so neither chains here.
         if (phase != 0 && !isCombDoing)
         {
-            int combination_temp;
             // Random.Range with ints excludes the upper bound: phase 3 rolls 0..3, phase 6 rolls
             // 0..6.
-            combination_temp = Random.Range(0, 1 + phase);
+            int combination_temp = Random.Range(0, 1 + phase);
             // Only rolls of 2..4 start a combination, so phase 1 (rolls 0..1) never gets one; the
             // bound keeps the combination's longest part, durations[4], inside what is left of the
             // hour minus range_b.
@@ -678,7 +677,7 @@ public class Events : MonoBehaviour
         {
             if (no_ads == false)
             {
-                if ((Advertisement.isInitialized == false || Advertisement.IsReady() == false))
+                if (Advertisement.isInitialized == false || Advertisement.IsReady() == false)
                 {
                     Advertisement.Initialize("YOUR_GAME_ID", true);
                 }
@@ -786,7 +785,7 @@ public class Events : MonoBehaviour
         saving_text.SetActive(true);
         PlayerPrefs.SetInt("Hour", gameObject.GetComponent<Time_main>().hour);
         // Hour and phase are saved together so a restart resumes at this phase.
-        PlayerPrefs.SetInt("Phase", gameObject.GetComponent<Events>().phase);
+        PlayerPrefs.SetInt("Phase", phase);
     }
 
     void Saving_end()

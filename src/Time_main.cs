@@ -13,7 +13,7 @@ public class Time_main : MonoBehaviour
     void Start()
     {
         InvokeRepeating("ChangeTime",0.00f,secondEqual);
-        hour = (PlayerPrefs.GetInt("Hour",12)); // Активация дневного\ночного неба
+        hour = PlayerPrefs.GetInt("Hour",12); // Активация дневного\ночного неба
         dach.SetActive(true);
         light.SetActive(false);
         if(PlayerPrefs.GetInt("Hour",12) != 12){minute = -1;} // мелкий хак для корректной работы 
