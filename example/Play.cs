@@ -54,9 +54,15 @@ public class Play
     /// <summary>Runs one command; returns what changed on screen, or why nothing was done.</summary>
     public string Do(string line)
     {
+        return Do(line, out _);
+    }
+
+    /// <summary>As Do; refused is why nothing was done, or null when the command ran.</summary>
+    public string Do(string line, out string refused)
+    {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string wrong = Command(w);
-        if (wrong != null) return wrong + "\n";
+        refused = Command(w);
+        if (refused != null) return refused + "\n";
         if (w[0] != "wait") EngineLoop.Frame(0);
         return Changes();
     }

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -34,18 +33,14 @@ static class Game
         return Get<UnityEngine.UI.Text>(name).text;
     }
 
-    /// <summary>What the example answers when it refuses a command.</summary>
-    static readonly Regex refusal = new Regex(@"^(wait takes seconds|commands: .*|no object .*|no contact: .*|X and Y are numbers"
-        + @"|\S+ is not shown|\S+ is not a pressable button|\S+ takes no \w+)\n$");
-
     /// <summary>Types the commands, one a line, as into the example; fails on one that was refused.</summary>
     public static string Type(this Play play, params string[] commands)
     {
         string all = "";
         foreach (string c in commands)
         {
-            string output = play.Do(c);
-            Xunit.Assert.False(refusal.IsMatch(output), c + ": " + output);
+            string output = play.Do(c, out string refused);
+            Xunit.Assert.True(refused == null, c + ": " + output);
             all += output;
         }
         return all;
@@ -54,9 +49,9 @@ static class Game
     /// <summary>Types a command that the example must refuse; returns its answer.</summary>
     public static string Refused(this Play play, string command)
     {
-        string output = play.Do(command);
-        Xunit.Assert.Matches(refusal, output);
-        return output;
+        play.Do(command, out string refused);
+        Xunit.Assert.NotNull(refused);
+        return refused;
     }
 
     /// <summary>
